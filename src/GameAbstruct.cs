@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 [System.Serializable]
 public class GameAbstruct : MonoBehaviour
@@ -17,5 +18,43 @@ public class GameAbstruct : MonoBehaviour
 		var ray = c.ScreenPointToRay((Vector3)pos);
 		bool flag = Physics.Raycast(ray, out hit1);
 		return flag ? hit1.collider.gameObject : null;
+	}
+
+	public virtual void Start()
+	{
+	}
+
+	public virtual void Update()
+	{
+	}
+
+	public virtual void TouchEvent()
+	{
+	}
+
+	public virtual void PlayMix()
+	{
+	}
+
+	public virtual void PlayClick()
+	{
+	}
+
+	public virtual IEnumerator PlayBGM()
+	{
+		yield break;
+	}
+
+	public virtual IEnumerator StopBGM()
+	{
+		yield break;
+	}
+
+	public virtual void PauseBGM()
+	{
+	}
+
+	public virtual void ReplayBGM()
+	{
 	}
 }

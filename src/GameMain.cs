@@ -21,7 +21,7 @@ public class GameMain : GameAbstruct {
 		StartCoroutine(PlayBGM());
 		
 		exp_gauge.SetGaugeMax();
-		int exp = Data.exp * (exp_gauge.max / Data.LEVEL_EXP[Data.level]);
+		int exp = Data.exp * exp_gauge.max / Data.LEVEL_EXP[Data.level];
 		exp_gauge.SetGauge(exp, false, false);
 		exp_gauge.SetExpText(Data.exp, Data.LEVEL_EXP[Data.level]);
 		

@@ -175,9 +175,7 @@ public class GiraffeManager : MonoBehaviour {
 		}	
 		else {
 			Data.UpdateExp( exp );
-			// Integer division comes first, so any remainder of max over the level's experience is
-			// dropped and the gauge may never reach max.
-			int b = Data.exp  * (game_main.exp_gauge.max / Data.LEVEL_EXP[Data.level]);
+			int b = Data.exp  * game_main.exp_gauge.max / Data.LEVEL_EXP[Data.level];
 			game_main.exp_gauge.SetGauge(  b  , false , false);
 			game_main.exp_gauge.SetExpText(Data.exp,Data.LEVEL_EXP[Data.level] );
 		}
