@@ -295,7 +295,6 @@ public class JobTests : Play {
 		Assert.All(gm.foods, food => Assert.False(food.gameObject.active));
 		Do("click GiraffeManager AllGiraffeStop");
 		Assert.False(gm.running);
-		Assert.Null(GameObject.Find("giraffe_main"));
-		Assert.DoesNotContain("giraffe", Engine.Render());
+		Assert.DoesNotContain(Engine.objects, o => o.name == "giraffe" || o.name == "giraffe_main");
 	}
 }

@@ -15,6 +15,7 @@ public class Play : IDisposable {
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "giraffe-" + Guid.NewGuid());
 		Application.systemLanguage = SystemLanguage.Japanese;
 		PlayerPrefs.Reload();
+		UnityEngine.Random.generator = new System.Random(1);
 		Console.SetOut(output);
 	}
 
