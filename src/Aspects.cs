@@ -48,6 +48,7 @@ public class Aspects : MonoBehaviour {
 			fit.y = 0; fit.height  = 1;
 			res_scale = (float)Screen.height / h;
 		}
+		resolutionScale = res_scale;
 		return fit;		
 	}
 	

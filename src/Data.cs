@@ -156,7 +156,7 @@ public static class Data {
 				PlayerPrefs.SetInt("GIRAFFE_ENABLED_" + level, Data.YES);
 			}
 			PlayerPrefs.SetInt("GIRAFFE_EXP", exp);
-			if (total_exp + exp <= EXP_MAX) total_exp += exp;
+			if (total_exp + m <= EXP_MAX) total_exp += m;
 			else total_exp = EXP_MAX;
 			PlayerPrefs.SetInt("GIRAFFE_TOTAL_EXP", total_exp);
 			

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 [System.Serializable]
 public class Manager : MonoBehaviour {
 	public STATE state = STATE.NONE;
@@ -52,8 +53,13 @@ public class Manager : MonoBehaviour {
 			// The gallery path assumes the capture is written under persistentDataPath.
 			string filepath = Application.persistentDataPath + "/" + filename; 
 			Debug.Log ("GIRAFFE : " + filepath);
-			WebMediator.SaveGallery (filepath);
+			StartCoroutine (SaveGallery (filepath));
 		}
+	}
+	// The capture is written at the end of the frame, so the gallery waits for the file.
+	public virtual IEnumerator SaveGallery (string filepath){
+		while (!System.IO.File.Exists (filepath)) yield return null;
+		WebMediator.SaveGallery (filepath);
 	}
 	public virtual void  BackToMain (){
 		PlayClickSE ();

@@ -3,6 +3,7 @@
 // each active object that shows something.
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using System.Text;
 
@@ -14,6 +15,7 @@ namespace UnityEngine {
 		public static List<GameObject> doomed = new List<GameObject>();
 		public static int frame;
 		public static bool quit;
+		public static List<string> captures = new List<string>();
 		static List<Routine> routines = new List<Routine>();
 
 		class Routine {
@@ -33,6 +35,7 @@ namespace UnityEngine {
 			objects.Clear();
 			doomed.Clear();
 			routines.Clear();
+			captures.Clear();
 			Resources.prefabs.Clear();
 			PlayerPrefs.Reload();
 			Input.touch = false;
@@ -60,6 +63,11 @@ namespace UnityEngine {
 				Remove(o);
 			}
 			doomed.Clear();
+			foreach (string filename in captures) {
+				Directory.CreateDirectory(Application.persistentDataPath);
+				File.WriteAllText(Path.Combine(Application.persistentDataPath, filename), Render());
+			}
+			captures.Clear();
 			Input.touch = false;
 			Input.keys.Clear();
 			frame++;

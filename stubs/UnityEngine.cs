@@ -395,9 +395,11 @@ namespace UnityEngine {
 			Debug.Log("OpenURL " + url);
 		}
 
+		/// <summary>
+		/// The screen is written to the file at the end of the frame, as the engine does.
+		/// </summary>
 		public static void CaptureScreenshot(string filename) {
-			Directory.CreateDirectory(persistentDataPath);
-			File.WriteAllText(Path.Combine(persistentDataPath, filename), Engine.Render());
+			Engine.captures.Add(filename);
 		}
 	}
 

@@ -113,7 +113,7 @@ public class JobTests : Play {
 		Assert.Equal(SsAnimePlayDirection.reverse, game_main.exp_gauge._sprite.PlayDirection);
 		Assert.True(gm.foods[1]._sprite.gameObject.active);
 		PlayerPrefs.Reload();
-		Assert.Equal(new[] { 5, 1 }, new[] { PlayerPrefs.GetInt("GIRAFFE_LEVEL"), PlayerPrefs.GetInt("GIRAFFE_ENABLED_5") });
+		Assert.Equal(new[] { 5, 1, 3 }, new[] { PlayerPrefs.GetInt("GIRAFFE_LEVEL"), PlayerPrefs.GetInt("GIRAFFE_ENABLED_5"), PlayerPrefs.GetInt("GIRAFFE_TOTAL_EXP") });
 	}
 
 	[Fact]
@@ -144,7 +144,7 @@ public class JobTests : Play {
 		Do("click Manager OnClickScreenShot");
 		string shot = Directory.GetFiles(Application.persistentDataPath, "*.png").Single();
 		Assert.Contains("exp_text (240, 730) text \"0/30\"", File.ReadAllText(shot));
-		Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "gallery", Path.GetFileName(shot))));
+		Until(() => File.Exists(Path.Combine(Application.persistentDataPath, "gallery", Path.GetFileName(shot))));
 	}
 
 	[Fact]
