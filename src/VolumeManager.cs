@@ -3,10 +3,6 @@ using UnityEngine;
 [System.Serializable]
 public class VolumeManager : MonoBehaviour
 {
-	public VolumeManager()
-	{
-	}
-
 	/// <summary>
 	/// Currently has no body.
 	/// </summary>
