@@ -121,11 +121,10 @@ public class Book : MonoBehaviour {
 		update_info.SetActiveRecursively(false);
 		if (page == Data.LEVEL_MAX - 1) update_info.SetActiveRecursively(true);
 		
-		int val = 99;
 		int level = 0;
 		for (int i = 1; i < Data.LEVEL_MAX; i++) if (Data.giraffe_enabled[i] == Data.YES) level++;
-		float percent = ((float)(level*1+1) / (float)Data.LEVEL_ALL_MAX);
-		val = (int)(percent*100);
+		float percent = (float)(level+1) / Data.LEVEL_ALL_MAX;
+		int val = (int)(percent*100);
 		
 		comp.text = val + "%";
 		comp_gauge._animeFrame = val;
@@ -245,7 +244,7 @@ public class Book : MonoBehaviour {
 	public virtual void ResetCallback(int ignore) {
 		DestroyQuery();
 		Data.GameRetry();
-		((Giraffe)manager.game_main.gm.giraffe).Stop();
+		manager.game_main.gm.giraffe.Stop();
 		manager.game_main.gm.giraffe.Run();
 
 		int val = Data.exp * (manager.game_main.exp_gauge.max / Data.LEVEL_EXP[0]);
@@ -299,18 +298,14 @@ public class Book : MonoBehaviour {
 		sprite._animeFrame = 0;
 		sprite._endAnimeFrame = 0;
 
-		float scale = _giraffe_scale[level];
 		Vector3 giraffeScale = giraffe.transform.localScale;
-		giraffeScale.x = scale;
-		scale = _giraffe_scale[level];
-		giraffeScale.y = scale;
+		giraffeScale.x = _giraffe_scale[level];
+		giraffeScale.y = _giraffe_scale[level];
 		giraffe.transform.localScale = giraffeScale;
 		
-		int pos = _giraffe_pos_x[level];
 		Vector3 spritePosition = sprite.transform.localPosition;
-		spritePosition.x = pos;
-		pos = _giraffe_pos_y[level];
-		spritePosition.y = pos;
+		spritePosition.x = _giraffe_pos_x[level];
+		spritePosition.y = _giraffe_pos_y[level];
 		sprite.transform.localPosition = spritePosition;
 		
 	}
