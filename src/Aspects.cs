@@ -27,7 +27,7 @@ public class Aspects : MonoBehaviour {
 	
 	public virtual Rect CalcAspect(float w, float h, float res_scale) {
 
-		var orgAspect = (float)w / h;
+		var orgAspect = w / h;
 		var actAspect = (float)Screen.width / Screen.height;
 		scale = actAspect / orgAspect;
 		
@@ -41,12 +41,12 @@ public class Aspects : MonoBehaviour {
 		if (scale < 1) {
 			fit.x = 0; fit.width = 1;
 			fit.y = (1 - scale) / 2; fit.height  = scale;
-			res_scale = (float)Screen.width / w;
+			res_scale = Screen.width / w;
 		} else {
 			scale = 1/scale;
 			fit.x = (1 - scale) / 2; fit.width = scale;
 			fit.y = 0; fit.height  = 1;
-			res_scale = (float)Screen.height / h;
+			res_scale = Screen.height / h;
 		}
 		resolutionScale = res_scale;
 		return fit;		

@@ -132,7 +132,7 @@ public static class Data {
 	
 	// createView前のチェック
 	public static bool CheckGaugeMax(int m) {
-		return (level+1 < LEVEL_MAX && (exp + m >= LEVEL_EXP[level]) ? true : false);
+		return level+1 < LEVEL_MAX && exp + m >= LEVEL_EXP[level];
 	}
 	
 	// きりんオプション
