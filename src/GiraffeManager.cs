@@ -21,7 +21,7 @@ public class GiraffeManager : MonoBehaviour {
 	/// and charge_max plus 60 seconds.
 	/// </summary>
 	public static int  CHARGE_SUB = 600000000;
-	public static int  FOOD_MAX = 20;
+	public static int  FOOD_MAX = Data.GIRAFFE_FOOD_MAX;
 	/// <summary>
 	/// Slots at or above this index are bonus creatures unlocked by posting; slots below recharge
 	/// on their own.
@@ -136,23 +136,22 @@ public class GiraffeManager : MonoBehaviour {
 		}	
 	}
 	public virtual void  GiraffeStop (){
-		for (int i = 0; i < ((System.Array)foods).Length; i++) {
+		for (int i = 0; i < foods.Length; i++) {
 			foods [i].Stop ();
 			foods [i].gameObject.SetActiveRecursively (false);
 		}
 	}
 	public virtual bool  TouchFoodGiraffe ( GameObject food  ){
-		// The local shadows the giraffe field, hence the this.giraffe below.
-		Giraffe giraffe = (Giraffe)food.GetComponent ( typeof(Giraffe) );
-		if( giraffe != null ){
-			int food_id = giraffe._id;
+		Giraffe food_giraffe = (Giraffe)food.GetComponent ( typeof(Giraffe) );
+		if( food_giraffe != null ){
+			int food_id = food_giraffe._id;
 			if( food_state[food_id] == GiraffeManager.FOOD_STATE.ENABLE){
-				if ( this.giraffe.Attack( foods[food_id] )){
+				if ( giraffe.Attack( foods[food_id] )){
 					return true;
 				}
 			}	
 			else if ( food_state[food_id] == GiraffeManager.FOOD_STATE.DOWN ){
-				if ( this.giraffe.Mix( foods[food_id] )){
+				if ( giraffe.Mix( foods[food_id] )){
 					return true;
 				}
 				
@@ -175,8 +174,8 @@ public class GiraffeManager : MonoBehaviour {
 		}	
 		else {
 			Data.UpdateExp( exp );
-			int b = Data.exp  * game_main.exp_gauge.max / Data.LEVEL_EXP[Data.level];
-			game_main.exp_gauge.SetGauge(  b  , false , false);
+			int val = Data.exp  * game_main.exp_gauge.max / Data.LEVEL_EXP[Data.level];
+			game_main.exp_gauge.SetGauge(  val  , false , false);
 			game_main.exp_gauge.SetExpText(Data.exp,Data.LEVEL_EXP[Data.level] );
 		}
 	}
@@ -270,22 +269,11 @@ public class GiraffeManager : MonoBehaviour {
 	}
 
 	public GiraffeManager() {
-		{
-			food_state = new GiraffeManager.FOOD_STATE[FOOD_MAX];
-		}
-		{
-			food_time = new long[FOOD_MAX];
-		}
-		{
-			food_limit = new long[FOOD_MAX];
-		}
-		{
-			foods = new Giraffe[FOOD_MAX];
-		}
-		{
-			down_count = new int[FOOD_MAX];
-		}
-		// Set here rather than inline because it is an instance field.
-		this.TWEET_CHARGE_TIME = 1200000000L;
+		food_state = new GiraffeManager.FOOD_STATE[FOOD_MAX];
+		food_time = new long[FOOD_MAX];
+		food_limit = new long[FOOD_MAX];
+		foods = new Giraffe[FOOD_MAX];
+		down_count = new int[FOOD_MAX];
+		TWEET_CHARGE_TIME = 1200000000L;
 	}
 }
