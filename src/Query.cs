@@ -1,10 +1,7 @@
 using UnityEngine;
 [System.Serializable]
 public class Query : MonoBehaviour {
-	/// <summary>
-	/// Left at 0 by default.
-	/// </summary>
-	public static int NONE;
+	public static int NONE = 0;
 	public static int CREATE = 1;
 	public static int SEPARATE = 2;
 	public static int TRASH = 3;
